@@ -114,5 +114,35 @@ public class GUITradeWindow : MonoBehaviour {
 		shipUpgradeContainer.Hide();
 	}
 
+	/// <summary>
+	/// Pays toward the current planet what is still owed, as much as the funds allow. Owning the
+	/// last planet makes this the last turn.
+	/// </summary>
+	public void BuyPlanet()
+	{
+		Planet planet = Planet.currentPlanet.GetComponent<Planet>();
+		int payment = Mathf.Min(Planet.planetPrice-planet.amountPaid, Game.funds);
+
+		if(payment>0)
+		{
+			Game.funds-=payment;
+			planet.amountPaid+=payment;
+
+			if(planet.amountPaid==Planet.planetPrice)
+			{
+				planet.planetOwned = true;
+				Planet.planetsOwned++;
+
+				if(Planet.planetsOwned==Planet.scenePlanets.Count)
+				{
+					Game.LastTurn();
+					InGameGUI.guiObject.GetComponent<InGameGUI>().CheckLastTurn();
+				}
+			}
+			UpdateInfo();
+			InGameGUI.GUIUpdateFunds();
+		}
+	}
+
 
 }

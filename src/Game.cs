@@ -42,6 +42,8 @@ public class Game : MonoBehaviour {
 				break;
 		}
 		cargoWarning = false;
+		Planet.planetsOwned = 0;
+		Planet.selectedPlanet = null;
 	}
 
 	public static void LastTurn()

@@ -47,6 +47,8 @@ public class InGameGUI : MonoBehaviour {
 		fundsLabel.Text = Game.funds.ToString();
 		//apparently it uses less CPU to set a reference to the main GUI than to find it every time somebody calls it?
 		guiObject = this.gameObject;
+		GUIUpdateLoan();
+		GUISetShipNameLabel();
 	}
 
 	private void Update () {
@@ -117,9 +119,11 @@ public class InGameGUI : MonoBehaviour {
 	}
 	
 	public static void GUIUpdateFunds() {
+		guiObject.GetComponent<InGameGUI>().fundsLabel.Text = Game.funds.ToString();
 	}
 	
 	public static void GUIUpdateLoan(){
+		guiObject.GetComponent<InGameGUI>().loanLabel.Text = Game.loan.ToString();
 	}
 
 	/*
@@ -150,6 +154,7 @@ public class InGameGUI : MonoBehaviour {
 	
 	public void OpenTrade() {
 		windowOpen=true;
+		tradeWindow.GetComponent<GUITradeWindow>().UpdateInfo();
 		tradeWindow.Show();
 		HidePlanetLabels();
 		HideGameUI();
@@ -214,6 +219,7 @@ public class InGameGUI : MonoBehaviour {
 				DisplayNoCargoWarning();
 			} else {
 				Game.EndTurn();
+				GUIUpdateLoan();
 				CheckLastTurn();
 			}
 		} else {
@@ -269,6 +275,7 @@ public class InGameGUI : MonoBehaviour {
 		} else {
 			Game.cargoWarning=false;
 			Game.EndTurn();
+			GUIUpdateLoan();
 			CancelCargoWarning();
 			CheckLastTurn();
 		}

@@ -4,11 +4,13 @@ public class StartGame : MonoBehaviour {
 	public int gameMode;
 
 	void Awake() {
+		GamePlayerSettings.InitGameplayer();
 	}
 
 	public void LoadGame(){
-		// Loads the scene by name, so it must match a scene in the build.
-		Application.LoadLevel("level1");
+		Game.mode = GamePlayerSettings.GamePlay.GetDefaultGameMode();
+		// Loads the scene by name, so it must match a scene in the build: the one game scene, as InGameGUI.NewGame loads it.
+		Application.LoadLevel("Game");
 	}
 
 }

@@ -1,0 +1,3 @@
+public static class GlobalVariables {
+	public static bool paused;
+}
