@@ -271,10 +271,10 @@ public static class Program {
 	}
 
 	static void TradeButton(string _action, string _resource, dfControl _parent) {
-		string name = char.ToUpper(_action[0]) + _action.Substring(1) + " " + _resource;
-		GUITradeButton b = Control<dfButton>(name, _parent.gameObject).gameObject.AddComponent<GUITradeButton>();
+		dfButton button = Button(char.ToUpper(_action[0]) + _action.Substring(1) + " " + _resource, _parent);
+		GUITradeButton b = button.gameObject.AddComponent<GUITradeButton>();
 		b.action = _action;
 		b.resourceName = _resource;
-		b.GetComponent<dfButton>().Click = () => { sounds.PlayGUISound(0); b.OnClick(); };
+		button.Click += b.OnClick;
 	}
 }
