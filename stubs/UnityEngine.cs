@@ -46,12 +46,11 @@ namespace UnityEngine {
 		public static GameObject Prefab(string _name) {
 			GameObject go = new GameObject(_name);
 			scene.Remove(go);
-			go.inScene = false;
 			return go;
 		}
 
 		internal static void Added(Component _c) {
-			if (running && _c.gameObject.inScene) Call(_c, "Awake");
+			if (running && scene.Contains(_c.gameObject)) Call(_c, "Awake");
 		}
 
 		internal static void Call(Component _c, string _method, object _arg = null) {
@@ -93,14 +92,12 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		public List<Component> components = new List<Component>();
 		public Transform transform;
-		internal bool inScene;
 
 		public GameObject(string _name) {
 			name = _name;
 			transform = new Transform();
 			transform.gameObject = this;
 			components.Add(transform);
-			inScene = true;
 			Engine.scene.Add(this);
 		}
 
