@@ -45,11 +45,11 @@ public class Trade : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Compares one unit's value against funds, not the total cost of all units; space must fit all
+	/// Compares the total cost of all units against funds; space must fit all
 	/// units.
 	/// </summary>
 	public static bool CanAfford(PlanetResources.Resource _resource, int _units){
-		if(_resource.currentValue < Game.funds && AvailableCargoSpace() >= _units)
+		if(_resource.currentValue*_units <= Game.funds && AvailableCargoSpace() >= _units)
 		{
 			return true;
 		}

@@ -243,5 +243,12 @@ public class GameTests {
 		Run("planet 1", "click New Game");
 		Assert.Equal(0, Planet.planetsOwned);
 		Assert.Null(Planet.selectedPlanet);
+
+		// Grain picked while funds covered 10 units, then a planet bought before Confirm
+		int price = Planet.currentPlanet.GetComponent<PlanetResources>().GetResource("Grain").currentValue;
+		Game.funds = Planet.planetPrice + 2 * price;
+		Run("key T", "click Buy Grain", "units 10", "click Buy Planet", "click Confirm");
+		Assert.Equal(2 * price, Game.funds);
+		Assert.True(Cargo.CargoEmpty());
 	}
 }
