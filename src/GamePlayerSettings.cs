@@ -137,12 +137,12 @@ public static class GamePlayerSettings{
 		}
 
 		public static string GetShipName(){
-			string prizeName = PlayerPrefs.GetString("ShipName");
+			string shipName = PlayerPrefs.GetString("ShipName");
 
-			if(string.IsNullOrEmpty(prizeName))
-				prizeName = "Exitprize";
+			if(string.IsNullOrEmpty(shipName))
+				shipName = "Exitprize";
 
-			return prizeName;
+			return shipName;
 		}
 
 		public static string GetDefaultGameMode(){
