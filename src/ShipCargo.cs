@@ -15,10 +15,10 @@ public class ShipCargo : MonoBehaviour
     {
         public PlanetResources.Resource resource;
         public int quantity;
-        public CargoItem(PlanetResources.Resource __resourceType, int __quantity)
+        public CargoItem(PlanetResources.Resource _resource, int _quantity)
         {
-            resource = __resourceType;
-            quantity = __quantity;
+            resource = _resource;
+            quantity = _quantity;
         }
     }
 
